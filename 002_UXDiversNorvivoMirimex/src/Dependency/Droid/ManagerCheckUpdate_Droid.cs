@@ -1,0 +1,49 @@
+using System;
+using System.Threading.Tasks;
+using System.Net.Http;
+using UXDivers.Norvivo.Mirimex.Managers;
+using UXDivers.Norvivo.Mirimex.Dependency;
+using UXDivers.Norvivo.Mirimex.Dependency.Droid;
+using System.Net;
+
+namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
+{
+	public class ManagerCheckUpdate_Droid : IManagerCheckUpdate
+	{
+
+	    /// <summary>
+	    /// Returns null on an HTTP error or any exception, so callers cannot tell a failed request
+	    /// from a missing resource.
+	    /// </summary>
+	    public async Task<settings_parcorsi> GetCheckUpdate()
+		{
+			try
+			{
+
+				// A refresh timeout of 0 makes the DNS result be looked up again on every request.
+				System.Net.ServicePointManager.DnsRefreshTimeout = 0;
+				settings_parcorsi _resultSettingsMuseo = new settings_parcorsi();
+				HttpClient _httpClients = new HttpClient();
+				Random _rnd = new Random();
+				// The random query value makes caches treat each request as new, so fresh settings
+				// are always fetched.
+				var uriClientPercorsi = new Uri(string.Format(CommonFunction.urlSettingsPercorso + "?random=" + _rnd.Next().ToString(), string.Empty));
+				HttpResponseMessage response = await _httpClients.GetAsync(uriClientPercorsi);
+				if (response.IsSuccessStatusCode)
+				{
+					var content = await response.Content.ReadAsStringAsync();
+					var listS = Newtonsoft.Json.JsonConvert.DeserializeObject<settings_parcorsi>(content);
+					return listS;
+				}
+				else
+					return null;
+			}
+			catch (Exception ex)
+			{
+				return null;
+			}
+
+
+		}
+	}
+}
