@@ -3,6 +3,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PlatformConfiguration;
 
+[assembly: XamlCompilation(XamlCompilationOptions.Compile)]
+
 namespace UXDivers.Norvivo.Mirimex
 {
 	public partial class App : Application

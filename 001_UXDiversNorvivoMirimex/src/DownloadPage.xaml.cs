@@ -1,5 +1,6 @@
 using System;
 using Xamarin.Forms;
+using UXDivers.Norvivo.Mirimex.Resources;
 using UXDivers.Norvivo.Mirimex.Dependency;
 using UXDivers.Norvivo.Mirimex.Managers;
 
@@ -71,7 +72,7 @@ namespace UXDivers.Norvivo.Mirimex
 
 			DependencyService.Get<IManagerDownloads>().InstallazioneInCorso += (o, e) =>
 			{
-				lblDownloadTop.Text = Resources.AppResources.strInstallazioneInCorso;
+				lblDownloadTop.Text = AppResources.strInstallazioneInCorso;
 			};
 
 			DependencyService.Get<IManagerDownloads>().ErrorDownload += (o, e) =>
@@ -93,7 +94,7 @@ namespace UXDivers.Norvivo.Mirimex
 
 		public async void OnAnnullaClicked(object sender, EventArgs e)
 		{
-			bool opt = await DisplayAlert(Resources.AppResources.strAlertTitleInterrompiDown, Resources.AppResources.strAlertDescInterrompiDown, Resources.AppResources.strSi, Resources.AppResources.strNo);
+			bool opt = await DisplayAlert(AppResources.strAlertTitleInterrompiDown, AppResources.strAlertDescInterrompiDown, AppResources.strSi, AppResources.strNo);
 			if (opt)
 			{
 				DependencyService.Get<IManagerDownloads>().AbortAllAsyncRequest();

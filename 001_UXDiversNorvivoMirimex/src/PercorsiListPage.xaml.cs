@@ -1,6 +1,7 @@
 using System;
 using Plugin.Connectivity;
 using Xamarin.Forms;
+using UXDivers.Norvivo.Mirimex.Resources;
 using Xamarin.Forms.Xaml;
 
 namespace UXDivers.Norvivo.Mirimex
@@ -89,9 +90,9 @@ namespace UXDivers.Norvivo.Mirimex
                             }
                             else
                             {
-                                DisplayAlert(Resources.AppResources.strAlertTitleNoConnection,
-                                    Resources.AppResources.strAlertDescNoConnection,
-                                    Resources.AppResources.striButtonContinua);
+                                DisplayAlert(AppResources.strAlertTitleNoConnection,
+                                    AppResources.strAlertDescNoConnection,
+                                    AppResources.striButtonContinua);
                             }
                         }
                     }

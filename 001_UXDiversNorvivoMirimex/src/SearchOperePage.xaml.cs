@@ -3,11 +3,6 @@ using System.Collections.Generic;
 
 using Xamarin.Forms;
 
-using UXDivers.Norvivo.Mirimex.Shared.Business;
-using UXDivers.Norvivo.Mirimex.Shared.Models.Content;
-using UXDivers.Norvivo.Mirimex.Shared.Utility;
-using UXDivers.Norvivo.Mirimex.Shared.ViewModels;
-using UXDivers.Norvivo.Mirimex.i18n;
 
 namespace UXDivers.Norvivo.Mirimex
 {
