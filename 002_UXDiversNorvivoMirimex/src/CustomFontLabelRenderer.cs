@@ -1,5 +1,7 @@
 using System;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.Label), typeof(UXDivers.Norvivo.Mirimex.CustomFontLabelRenderer))]
+
 namespace UXDivers.Norvivo.Mirimex
 {
     public class CustomFontLabelRenderer : UXDivers.Norvivo.Shared.NorvivoCustomFontLabelRenderer

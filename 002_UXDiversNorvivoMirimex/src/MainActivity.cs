@@ -3,12 +3,10 @@ namespace UXDivers.Norvivo.Mirimex
     using Android.App;
     using Android.Content.PM;
     using Android.Runtime;
-    using Android.Views;
     using Android.Widget;
     using Android.OS;
     using Android.Content.Res;
     using Android.Content;
-    using Android.Opengl;
     using Xamarin.Forms.Platform.Android;
     using Xamarin.Forms;
     using System;
@@ -16,7 +14,6 @@ namespace UXDivers.Norvivo.Mirimex
     using Plugin.Settings;
     using System.Collections.Generic;
     using UXDivers.Norvivo.Mirimex.Helpers;
-    using MirimexConstants = Constants;
     using Environment = System.Environment;
     using HockeyApp.Android;
     using HockeyApp;

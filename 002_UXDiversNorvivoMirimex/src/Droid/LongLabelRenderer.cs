@@ -1,3 +1,5 @@
+[assembly: Xamarin.Forms.ExportRenderer(typeof(UXDivers.Norvivo.Mirimex.LongLabel), typeof(UXDivers.Norvivo.Mirimex.Droid.LongLabelRenderer))]
+
 namespace UXDivers.Norvivo.Mirimex.Droid
 {
     public class LongLabelRenderer : CustomFontLabelRenderer

@@ -3,6 +3,8 @@ using UXDivers.Norvivo.Mirimex.Droid;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(MyWebView), typeof(MyWebViewRenderer))]
+
 
 namespace UXDivers.Norvivo.Mirimex.Droid
 {

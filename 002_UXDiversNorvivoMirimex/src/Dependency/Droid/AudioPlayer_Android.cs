@@ -4,11 +4,11 @@ using Android.Media;
 using Android.Net;
 using Android.OS;
 using Android.Runtime;
-using Android.Views;
 using Android.Widget;
-using Java.IO;
 using System;
 using System.Timers;
+
+[assembly: Xamarin.Forms.Dependency(typeof(UXDivers.Norvivo.Mirimex.Dependency.Droid.AudioPlayer_Android))]
 
 namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
 {

@@ -2,8 +2,9 @@ using Android.Bluetooth;
 using Android.Content;
 using Android.OS;
 using Android.Runtime;
-using Android.Views;
 using Android.Widget;
+
+[assembly: Xamarin.Forms.Dependency(typeof(UXDivers.Norvivo.Mirimex.Dependency.Droid.BTManager_Android))]
 
 
 namespace UXDivers.Norvivo.Mirimex.Dependency.Droid

@@ -5,6 +5,8 @@ using UXDivers.Norvivo.Mirimex.Dependency.Droid;
 using UXDivers.Norvivo.Mirimex.Managers;
 using UXDivers.Norvivo.Mirimex.Resources;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Localize))]
+
 namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
 {
     public class Localize : ILocalize

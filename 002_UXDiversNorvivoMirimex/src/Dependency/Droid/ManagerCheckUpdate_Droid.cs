@@ -6,6 +6,8 @@ using UXDivers.Norvivo.Mirimex.Dependency;
 using UXDivers.Norvivo.Mirimex.Dependency.Droid;
 using System.Net;
 
+[assembly: Xamarin.Forms.Dependency(typeof(ManagerCheckUpdate_Droid))]
+
 namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
 {
 	public class ManagerCheckUpdate_Droid : IManagerCheckUpdate

@@ -1,5 +1,4 @@
 using System;
-using Java.IO;
 using System.Net;
 using System.Security.Cryptography;
 using UXDivers.Norvivo.Mirimex;
@@ -8,6 +7,8 @@ using UXDivers.Norvivo.Mirimex.Dependency.Droid;
 using UXDivers.Norvivo.Mirimex.Dependency;
 using System.IO.Compression;
 using System.Threading.Tasks;
+
+[assembly: Dependency(typeof(ManagerDownloads_Droid))]
 
 namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
 {

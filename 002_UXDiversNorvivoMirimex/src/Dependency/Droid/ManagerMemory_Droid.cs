@@ -1,6 +1,5 @@
 using System;
 using Android.OS;
-using Android.Text.Format;
 using UXDivers.Norvivo.Mirimex.Dependency;
 using UXDivers.Norvivo.Mirimex.Dependency.Droid;
 
