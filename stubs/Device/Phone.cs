@@ -31,8 +31,9 @@ namespace StandIn
 		/// <param name="dataFolder">The app's data folder on the device.</param>
 		public Phone(string locale, string dataFolder)
 		{
-			Directory.CreateDirectory(dataFolder);
-			// Environment.SpecialFolder.Personal and MyDocuments give the app this folder.
+			// Environment.SpecialFolder.Personal and MyDocuments give the app the folder Documents of the
+			// device's data folder, which stands for the home.
+			Directory.CreateDirectory(Path.Combine(dataFolder, "Documents"));
 			Environment.SetEnvironmentVariable("HOME", Path.GetFullPath(dataFolder));
 			var parts = locale.Split('.')[0].Replace('-', '_').Split('_');
 			Java.Util.Locale.Default = new Java.Util.Locale(parts[0], parts.Length > 1 ? parts[1] : "");
