@@ -148,14 +148,14 @@ namespace StandIn
 			switch (element)
 			{
 				case Xamarin.Forms.Button button:
-					Line(depth, (button.IsEnabled ? Number(a => { if (a.StartsWith("tap ")) button.SendClicked(); }) : "[-]") + " ( " + button.Text + " )" + (button.IsEnabled ? "" : " disabled"));
+					Line(depth, Number(a => { if (a.StartsWith("tap ") && button.IsEnabled) button.SendClicked(); }) + " ( " + button.Text + " )" + (button.IsEnabled ? "" : " disabled"));
 					return;
 				case Label label:
 					if (!string.IsNullOrWhiteSpace(label.Text))
 						Line(depth, label.FontFamily == "FontAwesome" ? "<icon " + string.Join(" ", label.Text.Trim().Select(c => ((int)c).ToString("x"))) + ">" : label.Text.Trim());
 					return;
 				case Image image:
-					Line(depth, "<image " + ImageName(image.Source) + ">");
+					Line(depth, "<image " + ImageName(image.Source) + (image.Opacity < 1 ? ", faded" : "") + ">");
 					return;
 				case WebView web:
 					Line(depth, "<web page " + (web.Source as UrlWebViewSource)?.Url + ">");
