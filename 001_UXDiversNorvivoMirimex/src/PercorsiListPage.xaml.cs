@@ -51,7 +51,7 @@ namespace UXDivers.Norvivo.Mirimex
         /// <param name="e"></param>
         private void OnTutorialTapped(object sender, EventArgs e)
         {
-            
+            App.AppNavigationPage.Navigation.PushModalAsync(new TutorialWiFiPage());
         }
 
         /// <summary>
