@@ -261,7 +261,7 @@ namespace Xamarin.Forms.Platform.Android
 	}
 
 	/// <summary>Loads each source the web view is given; there is no internet on the device, so a
-	/// load shows the URL, raising Navigating at once and Navigated a second later.</summary>
+	/// load shows the URL, raising Navigating at once and Navigated 3 seconds later.</summary>
 	public class WebViewRenderer : ViewRenderer<WebView, global::Android.Webkit.WebView>
 	{
 		protected override void OnElementChanged(ElementChangedEventArgs<WebView> e)
@@ -290,7 +290,7 @@ namespace Xamarin.Forms.Platform.Android
 			var controller = (IWebViewController)Element;
 			controller.SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, source, source.Url));
 			Control.LoadUrl(source.Url);
-			Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+			Device.StartTimer(TimeSpan.FromSeconds(3), () =>
 			{
 				controller.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, source, source.Url, WebNavigationResult.Success));
 				return false;

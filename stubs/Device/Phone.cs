@@ -35,6 +35,10 @@ namespace StandIn
 			// device's data folder, which stands for the home.
 			Directory.CreateDirectory(Path.Combine(dataFolder, "Documents"));
 			Environment.SetEnvironmentVariable("HOME", Path.GetFullPath(dataFolder));
+			// A phone that has just been switched on: network and Bluetooth on, no beacon in range.
+			CrossConnectivity.Current.IsConnected = true;
+			CrossBluetoothLE.Current.State = BluetoothState.On;
+			Air.Clear();
 			var parts = locale.Split('.')[0].Replace('-', '_').Split('_');
 			Java.Util.Locale.Default = new Java.Util.Locale(parts[0], parts.Length > 1 ? parts[1] : "");
 		}

@@ -19,7 +19,7 @@ INSERT INTO tbl_multimedia_content VALUES (7, 105, 1, 1, 'foto_105.png');
 INSERT INTO tbl_beacon VALUES (1, 'F7826DA6-4FA2-4E98-8024-BC5B71E0860E', 100, 1);
 INSERT INTO tbl_beacon VALUES (2, 'F7826DA6-4FA2-4E98-8024-BC5B71E0860E', 100, 2);
 INSERT INTO tbl_beacon VALUES (3, 'F7826DA6-4FA2-4E98-8024-BC5B71E0860E', 100, 3);
-INSERT INTO tbl_join_beacon_cont VALUES (1, 101);
+INSERT INTO tbl_join_beacon_cont VALUES (1, 102);
 INSERT INTO tbl_join_beacon_cont VALUES (2, 103);
 INSERT INTO tbl_join_beacon_cont VALUES (3, 104);
 INSERT INTO tbl_join_beacon_cont VALUES (3, 105);

@@ -1,0 +1,102 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using StandIn;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Mirimex.Tests
+{
+	/// <summary>Starts the app on the stand-in device, with one content server for the whole run over a
+	/// copy of the sample data, as start.sh does.</summary>
+	static class TestDevice
+	{
+		public static readonly string Root = FindRoot();
+		public static readonly string Content = Path.Combine(Directory.CreateTempSubdirectory("content").FullName, "data");
+		public static readonly ContentServer Server;
+
+		static TestDevice()
+		{
+			CopyFolder(Path.Combine(Root, "stubs", "ContentServer", "data"), Content);
+			Server = new ContentServer(Content);
+			Server.Start();
+			Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + Server.Port);
+		}
+
+		public static Phone Start(string locale = "en_US", string dataFolder = null)
+		{
+			Server.Reachable = true;
+			var phone = new Phone(locale, dataFolder ?? Directory.CreateTempSubdirectory("device").FullName);
+			phone.NetworkChanged += on => Server.Reachable = on;
+			phone.Launch();
+			return phone;
+		}
+
+		/// <summary>A new, empty data folder for the app, without starting it.</summary>
+		public static string FreshStorage()
+		{
+			var home = Directory.CreateTempSubdirectory("device").FullName;
+			Directory.CreateDirectory(Path.Combine(home, "Documents"));
+			Environment.SetEnvironmentVariable("HOME", home);
+			return UXDivers.Norvivo.Mirimex.CommonFunction.PathApp = Path.Combine(home, "Documents");
+		}
+
+		/// <summary>Makes the sample tour language's percorsoart.db where the app keeps it.</summary>
+		public static void InstallSampleTour(string lang)
+		{
+			var db = Path.Combine(UXDivers.Norvivo.Mirimex.CommonFunction.PathApp, "percorsi", "perc_1_" + lang, "percorsoart.db");
+			Directory.CreateDirectory(Path.GetDirectoryName(db));
+			using (var conn = new SQLite.SQLiteConnection(db))
+				foreach (var statement in File.ReadAllText(Path.Combine(Content, "perc_1_" + lang, "percorsoart.sql")).Split(";\n").Where(s => s.Trim().Length > 0))
+					conn.Execute(statement);
+		}
+
+		/// <summary>Taps the numbered thing that shows the text (itself, or the tappable row around it).</summary>
+		public static string Tap(this Phone phone, string text, string verb = "tap")
+		{
+			var lines = phone.Render().Split('\n');
+			var at = Array.FindIndex(lines, l => l.Contains(text));
+			Assert.True(at >= 0, "not on screen: " + text + "\n" + phone.Render());
+			var indent = lines[at].Length - lines[at].TrimStart().Length;
+			var before = Regex.Matches(lines[at].Substring(0, lines[at].IndexOf(text)), @"\[(\d+)\]");
+			if (before.Count > 0)
+				return phone.Execute(verb + " " + before[before.Count - 1].Groups[1].Value);
+			for (var i = at - 1; i >= 0; i--)
+			{
+				var number = Regex.Match(lines[i], @"^\s*\[(\d+)\]");
+				if (number.Success && lines[i].Length - lines[i].TrimStart().Length < indent)
+					return phone.Execute(verb + " " + number.Groups[1].Value);
+			}
+			throw new InvalidOperationException("nothing to tap around " + text);
+		}
+
+		/// <summary>Downloads a tour language from the tour list and waits for its contents.</summary>
+		public static string Download(this Phone phone, string language)
+		{
+			phone.Tap(language);
+			for (var i = 0; i < 30 && !phone.Render().Contains("*All*"); i++)
+				phone.Wait(0.5);
+			return phone.Render();
+		}
+
+		static string FindRoot()
+		{
+			var dir = AppContext.BaseDirectory;
+			while (!File.Exists(Path.Combine(dir, "Mirimex.slnx")))
+				dir = Path.GetDirectoryName(dir);
+			return dir;
+		}
+
+		public static void CopyFolder(string from, string to)
+		{
+			foreach (var file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+			{
+				var target = Path.Combine(to, Path.GetRelativePath(from, file));
+				Directory.CreateDirectory(Path.GetDirectoryName(target));
+				File.Copy(file, target, true);
+			}
+		}
+	}
+}
