@@ -26,9 +26,6 @@ namespace Android.OS
 
 		public static Thread MainThread { get; private set; }
 
-		/// <summary>Exceptions that escaped a posted action (the app would have crashed).</summary>
-		public static readonly List<Exception> Crashes = new List<Exception>();
-
 		/// <summary>Makes the calling thread the main thread.</summary>
 		public static void Prepare()
 		{
@@ -50,7 +47,7 @@ namespace Android.OS
 			}
 			catch (Exception ex)
 			{
-				Crashes.Add(ex);
+				// On a phone the app would have crashed; here the device says so and goes on.
 				Console.WriteLine("[crash] " + ex);
 			}
 			return true;
