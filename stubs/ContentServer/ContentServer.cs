@@ -123,13 +123,8 @@ namespace StandIn
 			List<string> media;
 			try
 			{
-				using (var db = new SQLiteConnection(dbPath))
-				{
-					var sql = File.ReadAllText(Path.Combine(tourFolder, "percorsoart.sql"));
-					foreach (var statement in sql.Split(new[] { ";\n" }, StringSplitOptions.RemoveEmptyEntries).Where(s => s.Trim().Length > 0))
-						db.Execute(statement);
+				using (var db = CreateDatabase(Path.Combine(tourFolder, "percorsoart.sql"), dbPath))
 					media = db.QueryScalars<string>("SELECT Nome FROM tbl_multimedia_content").Distinct().ToList();
-				}
 				using (var zipBytes = new MemoryStream())
 				{
 					using (var zip = new ZipArchive(zipBytes, ZipArchiveMode.Create))
@@ -145,6 +140,15 @@ namespace StandIn
 			{
 				File.Delete(dbPath);
 			}
+		}
+
+		/// <summary>Makes the database at dbPath by running the statements of the SQL file, one to a line's end.</summary>
+		public static SQLiteConnection CreateDatabase(string sqlFile, string dbPath)
+		{
+			var db = new SQLiteConnection(dbPath);
+			foreach (var statement in File.ReadAllText(sqlFile).Split(new[] { ";\n" }, StringSplitOptions.RemoveEmptyEntries).Where(s => s.Trim().Length > 0))
+				db.Execute(statement);
+			return db;
 		}
 
 		public void Dispose()

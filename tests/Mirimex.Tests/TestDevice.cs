@@ -48,9 +48,7 @@ namespace Mirimex.Tests
 		{
 			var db = Path.Combine(UXDivers.Norvivo.Mirimex.CommonFunction.PathApp, "percorsi", "perc_1_" + lang, "percorsoart.db");
 			Directory.CreateDirectory(Path.GetDirectoryName(db));
-			using (var conn = new SQLite.SQLiteConnection(db))
-				foreach (var statement in File.ReadAllText(Path.Combine(Content, "perc_1_" + lang, "percorsoart.sql")).Split(";\n").Where(s => s.Trim().Length > 0))
-					conn.Execute(statement);
+			ContentServer.CreateDatabase(Path.Combine(Content, "perc_1_" + lang, "percorsoart.sql"), db).Dispose();
 		}
 
 		/// <summary>Taps the numbered thing that shows the text (itself, or the tappable row around it).</summary>
