@@ -12,9 +12,10 @@ namespace UXDivers.Norvivo.Mirimex
 		public static bool IsOpenDownloadPage=false;
 
 		/// <summary>
-		/// Both bounds are parsed with the current culture when the class is first used.
+		/// Both bounds are parsed with the invariant culture when the class is first used, as they
+		/// are written in English whatever the device's language.
 		/// </summary>
-		public static DateTime MinimumDate = DateTime.Parse("Jan 1 2000");
-		public static DateTime MaximumDate = DateTime.Parse("Dec 31 2050");
+		public static DateTime MinimumDate = DateTime.Parse("Jan 1 2000", System.Globalization.CultureInfo.InvariantCulture);
+		public static DateTime MaximumDate = DateTime.Parse("Dec 31 2050", System.Globalization.CultureInfo.InvariantCulture);
 	}
 }

@@ -93,8 +93,10 @@ namespace UXDivers.Norvivo.Mirimex
                     {
                         lblCurrentTempos.Text = e.CurrentTime.Minutes.ToString("00") + ":" + e.CurrentTime.Seconds.ToString("00");
                         // The slider range in XAML is 0 to 100, so this value is a percentage of
-                        // the track.
+                        // the track; it is set without the seek handler, which is for the user's moves.
+                        sldTime.ValueChanged -= OnSliderValueChanged;
                         sldTime.Value = e.CurrentPerc;
+                        sldTime.ValueChanged += OnSliderValueChanged;
                     });
                 };
 

@@ -46,14 +46,13 @@ namespace UXDivers.Norvivo.Mirimex {
 						btnRefresh.IsVisible = false;
 					});
 
-					// The timer fires once after 10 seconds and runs the refresh on the timer
+					// The timer fires once after 10 seconds and starts the refresh from the timer
 					// callback; returning false stops it from repeating.
 					Device.StartTimer(TimeSpan.FromSeconds(10), () => {
 
-						// WaitAll blocks the timer callback until the refresh finishes, so the
-						// scroll and hiding the loading layer only happen once the list is filled.
-						System.Threading.Tasks.Task.WaitAll(_viewModel.TaskRefresh());
-
+						// The continuation waits for the refresh off the UI thread, so the scroll
+						// and hiding the loading layer only happen once the list is filled.
+						_viewModel.TaskRefresh().ContinueWith(t =>
 						Device.BeginInvokeOnMainThread(() => {
 
 							try {
@@ -66,7 +65,7 @@ namespace UXDivers.Norvivo.Mirimex {
 
 							lytLoading.IsVisible = false;
 							btnRefresh.IsVisible = true;
-						});
+						}));
 
 						return false;
 					});

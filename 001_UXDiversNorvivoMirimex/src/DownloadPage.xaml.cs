@@ -97,12 +97,12 @@ namespace UXDivers.Norvivo.Mirimex
 			bool opt = await DisplayAlert(AppResources.strAlertTitleInterrompiDown, AppResources.strAlertDescInterrompiDown, AppResources.strSi, AppResources.strNo);
 			if (opt)
 			{
+				// The flag is set at once, before the abort, so a completion already queued on the
+				// main thread sees it.
+				isAnnullato = true;
 				DependencyService.Get<IManagerDownloads>().AbortAllAsyncRequest();
 				Device.BeginInvokeOnMainThread(() =>
 				{
-					// The flag is set on the main thread, after the abort request, so a completion
-					// racing the abort may still see it false.
-					isAnnullato = true;
 					App.IsOpenDownloadPage = false;
 					App.AppNavigationPage.Navigation.PopModalAsync();
 				});

@@ -1,6 +1,8 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Android.App;
 using HockeyApp;
 using Plugin.Settings;
@@ -31,6 +33,11 @@ namespace Mirimex.Tests
 			var english = TestDevice.Start("en_US").Render();
 			Assert.Contains("The Basilica", english);
 			Assert.Contains("( Audio guide )", english);
+
+			// The app's types start once a process, so a phone in Persian gets a process of its own.
+			var persian = Process.Start(new ProcessStartInfo("dotnet", new[] { Path.Combine(AppContext.BaseDirectory, "StandInDevice.dll"), "--locale", "fa_IR", "--data", Directory.CreateTempSubdirectory("device").FullName, "--content-server", TestDevice.Content }) { RedirectStandardInput = true, RedirectStandardOutput = true });
+			persian.StandardInput.WriteLine("quit");
+			Assert.Contains("==================== Home", persian.StandardOutput.ReadToEnd());
 		}
 
 		[Fact]
@@ -103,6 +110,10 @@ namespace Mirimex.Tests
 			Assert.Contains("Home > Audio guide", list);
 			Assert.Matches(@"To download\s+\[\d+\] row:[\s\S]*Italian[\s\S]*English", list);
 			Assert.DoesNotContain("Downloaded", list);
+
+			phone.Execute("back");
+			File.Delete(Path.Combine(CommonFunction.PathApp, "quiconart.db"));
+			Assert.Contains("Home > Audio guide", phone.Tap("( Audio guide )"));
 		}
 
 		[Fact]
@@ -148,6 +159,30 @@ namespace Mirimex.Tests
 			Assert.Contains("Madonna col Bambino", phone.Render());
 			phone.Execute("back");
 			Assert.Matches(@"Downloaded\s+\[\d+\] row:[\s\S]*Italian[\s\S]*To download[\s\S]*English", phone.Render());
+
+			// A new version that can't be written to storage: the installed tour stays, still to download.
+			var settings = Path.Combine(TestDevice.Content, "settings_parcorsi.txt");
+			var published = File.ReadAllText(settings);
+			try
+			{
+				File.WriteAllText(settings, published.Replace("\"VersionLangIT\": 1", "\"VersionLangIT\": 2"));
+				phone.Execute("pause");
+				phone.Execute("resume");
+			}
+			finally
+			{
+				File.WriteAllText(settings, published);
+			}
+			var zip = Path.Combine(CommonFunction.PathApp, "download", "perc_1_IT.zip");
+			File.Delete(zip);
+			Directory.CreateDirectory(zip);
+			phone.Execute("back");
+			phone.Tap("( Audio guide )");
+			phone.Tap("Italian");
+			for (var i = 0; i < 30 && phone.Render().Contains("(full screen)"); i++)
+				phone.Wait(0.5);
+			Assert.Matches(@"To download[\s\S]*Italian", phone.Render());
+			Assert.True(File.Exists(Path.Combine(CommonFunction.PathApp, "percorsi", "perc_1_IT", "percorsoart.db")));
 		}
 
 		[Fact]
@@ -227,6 +262,10 @@ namespace Mirimex.Tests
 
 			phone.Execute("slide 5 50");
 			Assert.Matches("00:4[7-9]", phone.Render());
+			Thread.Sleep(1100);
+			phone.Execute("slide 5 10");
+			phone.Wait(1.1);
+			Assert.Matches("00:(09|1[0-3])", phone.Render());
 			Assert.Contains("play.png", phone.Tap("pause.png"));
 
 			Assert.Contains("(full screen)", phone.Tap("foto_102.png>"));
@@ -237,6 +276,9 @@ namespace Mirimex.Tests
 			Assert.True(audio.IsPlaying);
 			phone.Execute("back");
 			Assert.False(audio.IsPlaying);
+
+			File.Delete(Path.Combine(CommonFunction.PathApp, "percorsi", "perc_1_EN", "audio_1.wav"));
+			Assert.Contains("Marble, 15th century", phone.Tap("Madonna and Child"));
 		}
 
 		[Fact]

@@ -85,6 +85,10 @@ namespace Mirimex.Tests
 			Assert.False(detail.IsVisibleDettagli);
 			Assert.Equal(new long[] { 101, 102 }, detail.SubContent.Select(c => c.IdContent));
 			Assert.Equal(new[] { false, true }, detail.SubContent.Select(c => c.IsSelectedOpera));
+
+			using (var db = new SQLite.SQLiteConnection(Path.Combine(CommonFunction.PathApp, "percorsi", "perc_1_IT", "percorsoart.db")))
+				db.Execute("UPDATE tbl_content_detail SET SubTitle = NULL WHERE IdContent = 101");
+			Assert.False(new ManagerDB(1, "IT").GetContentDetail(new Content { IdContent = 101 }).IsVisibleDettagli);
 		}
 	}
 }

@@ -29,10 +29,10 @@ namespace UXDivers.Norvivo.Mirimex.Managers
 		{
 
 			try{
-				// Every method opens its own connection and closes it before returning;
-				// CreateTable makes an empty or missing database answer with no rows instead of
-				// failing.
-				var conn = new SQLiteConnection (_pathDb, true);
+				// Every method opens its own connection and closes it before returning, on an
+				// error too (using); CreateTable makes an empty or missing database answer with no
+				// rows instead of failing.
+				using var conn = new SQLiteConnection (_pathDb, true);
 				conn.CreateTable<tbl_percorsi> ();
 
 				List<tbl_percorsi> lisPercorsi = conn.Table<tbl_percorsi>().ToList();
@@ -53,7 +53,7 @@ namespace UXDivers.Norvivo.Mirimex.Managers
 		{
 
 			try{
-				var conn = new SQLiteConnection (_pathDb, true);
+				using var conn = new SQLiteConnection (_pathDb, true);
 
 				conn.CreateTable<tbl_percorsi> ();
 
@@ -81,7 +81,7 @@ namespace UXDivers.Norvivo.Mirimex.Managers
 		public bool SetRefreshUpdatePercorso (settings_parcorsi settings)
 		{
 			try{
-				var conn = new SQLiteConnection (_pathDb, true);
+				using var conn = new SQLiteConnection (_pathDb, true);
 
 				conn.CreateTable<tbl_percorsi> ();
 
@@ -165,7 +165,7 @@ namespace UXDivers.Norvivo.Mirimex.Managers
 		public List<Content> GetAllContentDetail (List<com.weltalio.art.ibeacon.ManagerBeacon.cust_beacons> listBeacons)
 		{
 			try{
-				var conn = new SQLiteConnection (_pathDb, true);
+				using var conn = new SQLiteConnection (_pathDb, true);
 				conn.CreateTable<tbl_content_detail> ();
 				conn.CreateTable<tbl_beacon> ();
 				conn.CreateTable<tbl_join_beacon_cont> ();
@@ -261,7 +261,7 @@ namespace UXDivers.Norvivo.Mirimex.Managers
 		public List<Content> GetAllContentDetail (string codice)
 		{
 			try{
-				var conn = new SQLiteConnection (_pathDb, true);
+				using var conn = new SQLiteConnection (_pathDb, true);
 				conn.CreateTable<tbl_content_detail> ();
 				List<long> ListOpere = new List<long>();
 
@@ -323,7 +323,7 @@ namespace UXDivers.Norvivo.Mirimex.Managers
 		public Content GetContentDetail (Content content)
 		{
 			try{
-				var conn = new SQLiteConnection (_pathDb, true);
+				using var conn = new SQLiteConnection (_pathDb, true);
 				conn.CreateTable<tbl_content_detail> ();
 				conn.CreateTable<tbl_multimedia_content> ();
 
@@ -364,7 +364,7 @@ namespace UXDivers.Norvivo.Mirimex.Managers
 
 				}
 				//Mostra o no il dettaglio
-				if (GetCont.SubTitle.Trim() != "") {
+				if ((GetCont.SubTitle ?? "").Trim() != "") {
 					itmCont.IsVisibleDettagli = true;
 				} else {
 					itmCont.IsVisibleDettagli = false;

@@ -107,8 +107,8 @@ namespace UXDivers.Norvivo.Mirimex.Managers
 						percorsoScaricare.ListLingue.Add (itm);
 					}
 				} else {
-					//Non Esiste a DB
-					if (selectTrov.First().VersionUp > -1) {
+					//Non Esiste a DB: no row, so no version to offer until the settings write it
+					if (selectTrov.FirstOrDefault()?.VersionUp > -1) {
 						itm.Dimension = selectTrov.First ().Dim;
 						itm.ColorExBoxFooter = "#7d1035";
 						itm.IsDaScaricare = true;

@@ -87,10 +87,13 @@ namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
             }
             _mediaPlayer = MediaPlayer.Create(global::Android.App.Application.Context, Android.Net.Uri.Parse(pathFile));
             // The duration stays the divisor for every percentage, so a stream with no known
-            // length breaks the progress math.
-            _millSeconds = _mediaPlayer.Duration;
+            // length breaks the progress math. Create gives null for a missing or unsupported
+            // file: the player then has no length and stays silent.
+            _millSeconds = _mediaPlayer == null ? 0 : _mediaPlayer.Duration;
 
             _totalTime = TimeSpan.FromMilliseconds(_millSeconds);
+            if (_mediaPlayer == null)
+                return;
 
             _mediaPlayer.Completion += (o, e) => {
                 // playback completed

@@ -25,12 +25,12 @@ namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
 				// A refresh timeout of 0 makes the DNS result be looked up again on every request.
 				System.Net.ServicePointManager.DnsRefreshTimeout = 0;
 				settings_parcorsi _resultSettingsMuseo = new settings_parcorsi();
-				HttpClient _httpClients = new HttpClient();
+				using HttpClient _httpClients = new HttpClient();
 				Random _rnd = new Random();
 				// The random query value makes caches treat each request as new, so fresh settings
 				// are always fetched.
 				var uriClientPercorsi = new Uri(string.Format(CommonFunction.urlSettingsPercorso + "?random=" + _rnd.Next().ToString(), string.Empty));
-				HttpResponseMessage response = await _httpClients.GetAsync(uriClientPercorsi);
+				using HttpResponseMessage response = await _httpClients.GetAsync(uriClientPercorsi);
 				if (response.IsSuccessStatusCode)
 				{
 					var content = await response.Content.ReadAsStringAsync();

@@ -101,16 +101,9 @@ namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
                 {
                     System.IO.Directory.CreateDirectory(DirZipLocalExtract);
                 }
-                else
-                {
-                    // The target folder is emptied because ExtractToDirectory throws when a file
-                    // already exists.
-                    System.IO.Directory.Delete(DirZipLocalExtract, true);
-                    System.IO.Directory.CreateDirectory(DirZipLocalExtract);
-                }
 
-                // This replaces the client from Init without disposing it, so only the newest
-                // client can be cancelled.
+                // The client from Init is disposed before this one replaces it.
+                webClient?.Dispose();
                 webClient = new WebClient();
 
                 webClient.DownloadProgressChanged += (ob, eve) =>
@@ -176,7 +169,7 @@ namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
                             await Task.Delay(1000);
                             // Writing and unpacking run on a worker thread so the main thread
                             // stays free.
-                            await Task.Factory.StartNew(() =>
+                            var installato = await Task.Factory.StartNew(() =>
                             {
                                 try
                                 {
@@ -186,7 +179,12 @@ namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
                                     }
                                     byte[] arrayBytes = eve.Result;
                                     System.IO.File.WriteAllBytes(FileZipLocalSave, arrayBytes);
+                                    // The installed tour is replaced only now that the new zip is
+                                    // here; its folder is emptied because ExtractToDirectory throws
+                                    // when a file already exists.
+                                    System.IO.Directory.Delete(DirZipLocalExtract, true);
                                     ZipFile.ExtractToDirectory(FileZipLocalSave, DirZipLocalExtract);
+                                    return true;
                                 }
                                 catch (Exception er)
                                 {
@@ -195,18 +193,21 @@ namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
                                         if (ErrorDownload != null)
                                             ErrorDownload(this, er.Message);
                                     });
+                                    return false;
                                 }
 
 
                             });
 
-                            // This runs even after the unpacking failed, so listeners can get
-                            // ErrorDownload and then DownloadComplete.
-                            Device.BeginInvokeOnMainThread(() =>
+                            // Listeners get either ErrorDownload or DownloadComplete, never both.
+                            if (installato)
                             {
-                                if (DownloadComplete != null)
-                                    DownloadComplete(this, new EventArgs());
-                            });
+                                Device.BeginInvokeOnMainThread(() =>
+                                {
+                                    if (DownloadComplete != null)
+                                        DownloadComplete(this, new EventArgs());
+                                });
+                            }
 
                         }
 

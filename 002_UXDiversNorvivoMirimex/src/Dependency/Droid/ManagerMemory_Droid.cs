@@ -37,9 +37,10 @@ namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
                     var availBlocks = statFs.AvailableBlocksLong;
                     var availStorageSpace = availBlocks * blockSize;
                     var blockCongint = statFs.BlockSizeLong;
-                    // Free blocks include those reserved for the system; for example 1,000,000
-                    // blocks × 4096 bytes gives 3906 MB after the divisions.
-                    ret = statFs.FreeBlocksLong * statFs.BlockSizeLong;
+                    // Only the blocks available to the app count, not those reserved for the
+                    // system; for example 1,000,000 blocks × 4096 bytes gives 3906 MB after the
+                    // divisions.
+                    ret = availStorageSpace;
                 }
                 else
                 {
@@ -50,7 +51,7 @@ namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
                     var blockCongint = statFs.BlockSize;
                     // The casts stop int overflow, since the product of two int values can exceed
                     // 2^31 on larger volumes.
-                    ret = (long)statFs.FreeBlocks * (long)statFs.BlockSize;
+                    ret = (long)statFs.AvailableBlocks * (long)statFs.BlockSize;
                 }
             }
             catch (Exception e)
