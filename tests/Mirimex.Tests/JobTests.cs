@@ -49,18 +49,7 @@ namespace Mirimex.Tests
 			db.SetScaricatoPercorso(1);
 			Assert.True(db.GetAllPercorsi().Single(p => p.Id == 1).Scaricato);
 
-			var settings = Path.Combine(TestDevice.Content, "settings_parcorsi.txt");
-			var published = File.ReadAllText(settings);
-			try
-			{
-				File.WriteAllText(settings, published.Replace("\"VersionLangIT\": 1", "\"VersionLangIT\": 2"));
-				phone.Execute("pause");
-				phone.Execute("resume");
-			}
-			finally
-			{
-				File.WriteAllText(settings, published);
-			}
+			phone.PublishItalianVersion2();
 			var italian = db.GetAllPercorsi().Single(p => p.Id == 1);
 			Assert.False(italian.Scaricato);
 			Assert.Equal(2, italian.VersionUp);
@@ -161,18 +150,7 @@ namespace Mirimex.Tests
 			Assert.Matches(@"Downloaded\s+\[\d+\] row:[\s\S]*Italian[\s\S]*To download[\s\S]*English", phone.Render());
 
 			// A new version that can't be written to storage: the installed tour stays, still to download.
-			var settings = Path.Combine(TestDevice.Content, "settings_parcorsi.txt");
-			var published = File.ReadAllText(settings);
-			try
-			{
-				File.WriteAllText(settings, published.Replace("\"VersionLangIT\": 1", "\"VersionLangIT\": 2"));
-				phone.Execute("pause");
-				phone.Execute("resume");
-			}
-			finally
-			{
-				File.WriteAllText(settings, published);
-			}
+			phone.PublishItalianVersion2();
 			var zip = Path.Combine(CommonFunction.PathApp, "download", "perc_1_IT.zip");
 			File.Delete(zip);
 			Directory.CreateDirectory(zip);

@@ -70,6 +70,24 @@ namespace Mirimex.Tests
 			throw new InvalidOperationException("nothing to tap around " + text);
 		}
 
+		/// <summary>The content server publishes Italian version 2 while the app is in the background, so
+		/// the update check on resume sees it; the published settings are then put back.</summary>
+		public static void PublishItalianVersion2(this Phone phone)
+		{
+			var settings = Path.Combine(Content, "settings_parcorsi.txt");
+			var published = File.ReadAllText(settings);
+			try
+			{
+				File.WriteAllText(settings, published.Replace("\"VersionLangIT\": 1", "\"VersionLangIT\": 2"));
+				phone.Execute("pause");
+				phone.Execute("resume");
+			}
+			finally
+			{
+				File.WriteAllText(settings, published);
+			}
+		}
+
 		/// <summary>Downloads a tour language from the tour list and waits for its contents.</summary>
 		public static string Download(this Phone phone, string language)
 		{
