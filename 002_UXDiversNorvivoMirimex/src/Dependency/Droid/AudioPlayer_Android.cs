@@ -89,7 +89,7 @@ namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
             // The duration stays the divisor for every percentage, so a stream with no known
             // length breaks the progress math. Create gives null for a missing or unsupported
             // file: the player then has no length and stays silent.
-            _millSeconds = _mediaPlayer == null ? 0 : _mediaPlayer.Duration;
+            _millSeconds = _mediaPlayer?.Duration ?? 0;
 
             _totalTime = TimeSpan.FromMilliseconds(_millSeconds);
             if (_mediaPlayer == null)
