@@ -121,6 +121,11 @@ namespace Mirimex.Tests
 			var phone = TestDevice.Start();
 			phone.Tap("( Audio guide )");
 			var page = phone.Tap("Italian");
+			for (var i = 0; i < 40 && !System.Text.RegularExpressions.Regex.IsMatch(page, @"progress [1-9]\d?%"); i++)
+			{
+				phone.Wait(0.25);
+				page = phone.Render();
+			}
 			Assert.Contains("Downloading", page);
 			Assert.Matches(@"progress [1-9]\d?%", page);
 			Assert.Contains("ALERT: Stop download", phone.Tap("( Cancel )"));

@@ -31,6 +31,9 @@ namespace Mirimex.Tests
 			var phone = new Phone(locale, dataFolder ?? Directory.CreateTempSubdirectory("device").FullName);
 			phone.NetworkChanged += on => Server.Reachable = on;
 			phone.Launch();
+			// The start's update check has saved the published settings.
+			for (var i = 0; i < 40 && !Plugin.Settings.CrossSettings.Current.GetValueOrDefault("settingsOnlineInit", false); i++)
+				phone.Wait(0.25);
 			return phone;
 		}
 
@@ -81,6 +84,8 @@ namespace Mirimex.Tests
 				File.WriteAllText(settings, published.Replace("\"VersionLangIT\": 1", "\"VersionLangIT\": 2"));
 				phone.Execute("pause");
 				phone.Execute("resume");
+				for (var i = 0; i < 40 && new UXDivers.Norvivo.Mirimex.Managers.ManagerDB().GetAllPercorsi().Single(p => p.Id == 1).VersionUp != 2; i++)
+					phone.Wait(0.25);
 			}
 			finally
 			{
