@@ -120,12 +120,9 @@ namespace Mirimex.Tests
 		{
 			var phone = TestDevice.Start();
 			phone.Tap("( Audio guide )");
-			var page = phone.Tap("Italian");
-			for (var i = 0; i < 40 && !System.Text.RegularExpressions.Regex.IsMatch(page, @"progress [1-9]\d?%"); i++)
-			{
-				phone.Wait(0.25);
-				page = phone.Render();
-			}
+			phone.Tap("Italian");
+			phone.WaitUntil(() => System.Text.RegularExpressions.Regex.IsMatch(phone.Render(), @"progress [1-9]\d?%"), 10);
+			var page = phone.Render();
 			Assert.Contains("Downloading", page);
 			Assert.Matches(@"progress [1-9]\d?%", page);
 			Assert.Contains("ALERT: Stop download", phone.Tap("( Cancel )"));
@@ -162,8 +159,7 @@ namespace Mirimex.Tests
 			phone.Execute("back");
 			phone.Tap("( Audio guide )");
 			phone.Tap("Italian");
-			for (var i = 0; i < 30 && phone.Render().Contains("(full screen)"); i++)
-				phone.Wait(0.5);
+			phone.WaitUntil(() => !phone.Render().Contains("(full screen)"), 15);
 			Assert.Matches(@"To download[\s\S]*Italian", phone.Render());
 			Assert.True(File.Exists(Path.Combine(CommonFunction.PathApp, "percorsi", "perc_1_IT", "percorsoart.db")));
 		}

@@ -32,8 +32,7 @@ namespace Mirimex.Tests
 			phone.NetworkChanged += on => Server.Reachable = on;
 			phone.Launch();
 			// The start's update check has saved the published settings.
-			for (var i = 0; i < 40 && !Plugin.Settings.CrossSettings.Current.GetValueOrDefault("settingsOnlineInit", false); i++)
-				phone.Wait(0.25);
+			phone.WaitUntil(() => Plugin.Settings.CrossSettings.Current.GetValueOrDefault("settingsOnlineInit", false), 10);
 			return phone;
 		}
 
@@ -84,8 +83,7 @@ namespace Mirimex.Tests
 				File.WriteAllText(settings, published.Replace("\"VersionLangIT\": 1", "\"VersionLangIT\": 2"));
 				phone.Execute("pause");
 				phone.Execute("resume");
-				for (var i = 0; i < 40 && new UXDivers.Norvivo.Mirimex.Managers.ManagerDB().GetAllPercorsi().Single(p => p.Id == 1).VersionUp != 2; i++)
-					phone.Wait(0.25);
+				phone.WaitUntil(() => new UXDivers.Norvivo.Mirimex.Managers.ManagerDB().GetAllPercorsi().Single(p => p.Id == 1).VersionUp == 2, 10);
 			}
 			finally
 			{
@@ -97,9 +95,15 @@ namespace Mirimex.Tests
 		public static string Download(this Phone phone, string language)
 		{
 			phone.Tap(language);
-			for (var i = 0; i < 30 && !phone.Render().Contains("*All*"); i++)
-				phone.Wait(0.5);
+			phone.WaitUntil(() => phone.Render().Contains("*All*"), 15);
 			return phone.Render();
+		}
+
+		/// <summary>Runs the app until the condition holds, for at most the given seconds.</summary>
+		public static void WaitUntil(this Phone phone, Func<bool> done, double seconds)
+		{
+			for (var waited = 0.0; waited < seconds && !done(); waited += 0.25)
+				phone.Wait(0.25);
 		}
 
 		static string FindRoot()
