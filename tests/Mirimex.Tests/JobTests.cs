@@ -95,7 +95,9 @@ namespace Mirimex.Tests
 
 			var phone = TestDevice.Start();
 			CrossSettings.Current.AddOrUpdateValue("settingsOnlineInit", false);
-			var list = phone.Tap("( Audio guide )");
+			phone.Tap("( Audio guide )");
+			phone.WaitUntil(() => phone.Render().Contains("Home > Audio guide"), 10);
+			var list = phone.Render();
 			Assert.Contains("Home > Audio guide", list);
 			Assert.Matches(@"To download\s+\[\d+\] row:[\s\S]*Italian[\s\S]*English", list);
 			Assert.DoesNotContain("Downloaded", list);
