@@ -200,7 +200,6 @@ namespace Mirimex.Tests
 		public void NearYouAsksForBluetoothThenListsTheBeaconsWorksNearestFirstUntilTheyAreGone()
 		{
 			var phone = TestDevice.Start();
-			phone.Execute("beacon clear");
 			phone.Tap("( Audio guide )");
 			phone.Download("English");
 			phone.Execute("bluetooth off");
