@@ -53,16 +53,15 @@ namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
         {
             try
             {
-                // Despite the name this holds milliseconds; with a 200000 ms track, 50% gives
-                // 100000.
-                int seconds = (int)(percent * _millSeconds / 100);
-                int percentOriginal = (int)(seconds * 100) / (int)_millSeconds;
+                // With a 200000 ms track, 50% gives 100000.
+                int milliseconds = (int)(percent * _millSeconds / 100);
+                int percentOriginal = milliseconds * 100 / (int)_millSeconds;
                 // An exception from a zero duration or a null player is caught below and turns
                 // into false.
-                int currentPerc = (int)(_mediaPlayer.CurrentPosition * 100) / (int)_millSeconds;
+                int currentPerc = _mediaPlayer.CurrentPosition * 100 / (int)_millSeconds;
                 if (Math.Abs(percentOriginal - currentPerc) >= 5)
                 {
-                    _mediaPlayer.SeekTo(seconds);
+                    _mediaPlayer.SeekTo(milliseconds);
                 }
 
                 return true;
@@ -117,13 +116,13 @@ namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
                 {
                     // Errors here, for example after the player has been released, are swallowed
                     // so the timer keeps running.
-                    int _percentPlayed = (int)(_mediaPlayer.CurrentPosition * 100) / (int)_millSeconds;
+                    int percentPlayed = _mediaPlayer.CurrentPosition * 100 / (int)_millSeconds;
 
                     if (ChangedCurrentTime != null)
                     {
                         ChangedCurrentTime(this, new ChangedCurrentTimeEventHandler()
                         {
-                            CurrentPerc = _percentPlayed,
+                            CurrentPerc = percentPlayed,
                             CurrentTime = TimeSpan.FromMilliseconds(_mediaPlayer.CurrentPosition),
                         });
                     }
@@ -158,7 +157,7 @@ namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
 
                 return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }
@@ -183,7 +182,7 @@ namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
 
                 return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }
