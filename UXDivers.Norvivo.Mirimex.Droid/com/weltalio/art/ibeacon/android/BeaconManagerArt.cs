@@ -49,10 +49,10 @@ namespace com.weltalio.art.ibeacon.android
         public BeaconManagerArt(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer)
         {
             System.Console.WriteLine("START BEACON MANAGER");
-            UXDivers.Norvivo.Mirimex.Dependency.Droid.Localize _locale = new UXDivers.Norvivo.Mirimex.Dependency.Droid.Localize();
-            var curCulture = _locale.GetCurrentCultureInfo();
+            UXDivers.Norvivo.Mirimex.Dependency.Droid.Localize locale = new UXDivers.Norvivo.Mirimex.Dependency.Droid.Localize();
+            var curCulture = locale.GetCurrentCultureInfo();
             UXDivers.Norvivo.Mirimex.Resources.AppResources.Culture = curCulture;
-            _locale.SetLocale(curCulture);
+            locale.SetLocale(curCulture);
 
             if (beaconManager != null)
             {
@@ -70,17 +70,17 @@ namespace com.weltalio.art.ibeacon.android
 
             backgroundPowerSaver = new BackgroundPowerSaver(this);
 
-            var listIBesw = new System.Collections.Generic.List<Region>();
+            var regions = new System.Collections.Generic.List<Region>();
             // The "opere" region takes any major and minor under the UUID and is used for ranging
             // exhibit beacons.
-            listIBesw.Add(new Region("com.art.beacon.opere", Identifier.Parse("F7826DA6-4FA2-4E98-8024-BC5B71E0860E"), null, null));
+            regions.Add(new Region("com.art.beacon.opere", Identifier.Parse("F7826DA6-4FA2-4E98-8024-BC5B71E0860E"), null, null));
             // The welcome region is only the beacon with major 1 and minor 1000, which
             // DidEnterRegion checks.
-            listIBesw.Add(new Region("com.art.beacon.welcome", Identifier.Parse("F7826DA6-4FA2-4E98-8024-BC5B71E0860E"), Identifier.FromInt(1), Identifier.FromInt(1000)));
+            regions.Add(new Region("com.art.beacon.welcome", Identifier.Parse("F7826DA6-4FA2-4E98-8024-BC5B71E0860E"), Identifier.FromInt(1), Identifier.FromInt(1000)));
 
             // RegionBootstrap keeps monitoring these regions in the background and calls
             // DidEnterRegion.
-            regionBootstrap = new RegionBootstrap(this, listIBesw);
+            regionBootstrap = new RegionBootstrap(this, regions);
         }
         public void DidDetermineStateForRegion(int p0, Region p1)
         {
@@ -185,11 +185,11 @@ namespace com.weltalio.art.ibeacon.android
             else
             {
 
-                DateTime _dtNew = new DateTime(tsEnterMuseo);
+                DateTime lastWelcome = new DateTime(tsEnterMuseo);
 
                 // Days counts whole 24-hour spans, so a visit at 10:00 blocks new welcomes until
                 // 10:00 the next day.
-                if ((DateTime.Now - _dtNew).Days > 0)
+                if ((DateTime.Now - lastWelcome).Days > 0)
                 {
                     CanNotification = true;
                 }
@@ -202,7 +202,7 @@ namespace com.weltalio.art.ibeacon.android
 
             if (CanNotification)
             {
-                ///salvato TS entrata per bloccare nuova notification fino 24h
+                // salvato TS entrata per bloccare nuova notification fino 24h
 
 
                 CrossSettings.Current.AddOrUpdateValue<long>("tsEnterMuseo", DateTime.Now.Ticks);
@@ -283,7 +283,7 @@ namespace com.weltalio.art.ibeacon.android
             // Ranging is tried every 2 seconds until at least one region is being ranged, since
             // monitored regions may not be ready right after connecting.
             System.Timers.Timer tmr = new System.Timers.Timer(2000);
-            tmr.Elapsed += (objs, eveS) =>
+            tmr.Elapsed += (s, e) =>
             {
                 tmr.Stop();
                 StartRanging();
