@@ -22,7 +22,7 @@ namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
         public event System.EventHandler DownloadComplete;
         public event System.EventHandler<string> ErrorDownload;
         public event System.EventHandler InstallazioneInCorso;
-        int CurrentProgrss = 0;
+        int CurrentProgress = 0;
         private WebClient webClient;
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
             ErrorDownload = null;
             DownloadComplete = null;
             InstallazioneInCorso = null;
-            CurrentProgrss = 0;
+            CurrentProgress = 0;
 
             AbortAllAsyncRequest();
             webClient = new WebClient();
@@ -110,9 +110,9 @@ namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
                 {
                     // Progress is reported only when it has grown by 2 points or more, which
                     // avoids flooding the UI.
-                    if (eve.ProgressPercentage - CurrentProgrss >= 2)
+                    if (eve.ProgressPercentage - CurrentProgress >= 2)
                     {
-                        CurrentProgrss = eve.ProgressPercentage;
+                        CurrentProgress = eve.ProgressPercentage;
                         if (ChangeProgressPercentage != null)
                             ChangeProgressPercentage(this, eve.ProgressPercentage);
                     }
