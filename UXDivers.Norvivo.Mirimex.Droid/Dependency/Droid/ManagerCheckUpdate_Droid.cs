@@ -24,23 +24,21 @@ namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
 
 				// A refresh timeout of 0 makes the DNS result be looked up again on every request.
 				System.Net.ServicePointManager.DnsRefreshTimeout = 0;
-				settings_parcorsi _resultSettingsMuseo = new settings_parcorsi();
-				using HttpClient _httpClients = new HttpClient();
-				Random _rnd = new Random();
+				using HttpClient httpClient = new HttpClient();
+				Random rnd = new Random();
 				// The random query value makes caches treat each request as new, so fresh settings
 				// are always fetched.
-				var uriClientPercorsi = new Uri(string.Format(CommonFunction.urlSettingsPercorso + "?random=" + _rnd.Next().ToString(), string.Empty));
-				using HttpResponseMessage response = await _httpClients.GetAsync(uriClientPercorsi);
+				var uriClientPercorsi = new Uri(CommonFunction.urlSettingsPercorso + "?random=" + rnd.Next().ToString());
+				using HttpResponseMessage response = await httpClient.GetAsync(uriClientPercorsi);
 				if (response.IsSuccessStatusCode)
 				{
 					var content = await response.Content.ReadAsStringAsync();
-					var listS = Newtonsoft.Json.JsonConvert.DeserializeObject<settings_parcorsi>(content);
-					return listS;
+					return Newtonsoft.Json.JsonConvert.DeserializeObject<settings_parcorsi>(content);
 				}
 				else
 					return null;
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{
 				return null;
 			}
