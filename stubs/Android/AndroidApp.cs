@@ -279,13 +279,9 @@ namespace Android.OS
 		}
 
 		public long BlockSizeLong => Block;
-		public long BlockCountLong => _drive.TotalSize / Block;
 		public long AvailableBlocksLong => _drive.AvailableFreeSpace / Block;
-		public long FreeBlocksLong => _drive.TotalFreeSpace / Block;
 		public int BlockSize => (int)Block;
-		public int BlockCount => (int)BlockCountLong;
 		public int AvailableBlocks => (int)AvailableBlocksLong;
-		public int FreeBlocks => (int)FreeBlocksLong;
 	}
 }
 

@@ -32,11 +32,9 @@ namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
                 // widen them before multiplying.
                 if ((int)Build.VERSION.SdkInt >= 18)
                 {
-                    var blockCount = statFs.BlockCountLong;
                     var blockSize = statFs.BlockSizeLong;
                     var availBlocks = statFs.AvailableBlocksLong;
                     var availStorageSpace = availBlocks * blockSize;
-                    var blockCongint = statFs.BlockSizeLong;
                     // Only the blocks available to the app count, not those reserved for the
                     // system; for example 1,000,000 blocks × 4096 bytes gives 3906 MB after the
                     // divisions.
@@ -44,17 +42,12 @@ namespace UXDivers.Norvivo.Mirimex.Dependency.Droid
                 }
                 else
                 {
-                    var blockCount = statFs.BlockCount;
-                    var blockSize = statFs.BlockSize;
-                    var availBlocks = statFs.AvailableBlocks;
-                    var availStorageSpace = availBlocks * blockSize;
-                    var blockCongint = statFs.BlockSize;
                     // The casts stop int overflow, since the product of two int values can exceed
                     // 2^31 on larger volumes.
                     ret = (long)statFs.AvailableBlocks * (long)statFs.BlockSize;
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
 
             }
