@@ -62,9 +62,7 @@ namespace UXDivers.Norvivo.Mirimex
         /// </summary>
         private void InitHockeyapp()
         {
-            string hockeyAppId = "";
-
-            hockeyAppId = "YOUR_HOCKEYAPP_APP_ID";
+            string hockeyAppId = "YOUR_HOCKEYAPP_APP_ID";
 
             // Crash reporting and metrics use the same app id. The usage event below needs the
             // metrics manager registered first.
