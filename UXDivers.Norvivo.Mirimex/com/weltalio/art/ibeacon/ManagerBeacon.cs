@@ -37,17 +37,17 @@ namespace com.weltalio.art.ibeacon
                 _listBeacon = new List<cust_beacons>();
             }
 
-            var ListBeaconExisisting = _listBeacon
+            var ListBeaconExisting = _listBeacon
                 .Where(p => p.Major == beac.Major && p.Minor == beac.Minor);
 
-            if (ListBeaconExisisting.Count() > 0)
+            if (ListBeaconExisting.Count() > 0)
             {
                 // Only LastDetect, Distance and isNotDetected are copied; FirstDetect and UUID
                 // keep the values from the first sighting.
-                var _beacon_replace = ListBeaconExisisting.First();
-                _beacon_replace.LastDetect = beac.LastDetect;
-                _beacon_replace.Distance = beac.Distance;
-                _beacon_replace.isNotDetected = beac.isNotDetected;
+                var beaconToReplace = ListBeaconExisting.First();
+                beaconToReplace.LastDetect = beac.LastDetect;
+                beaconToReplace.Distance = beac.Distance;
+                beaconToReplace.isNotDetected = beac.isNotDetected;
             }
             else
             {
@@ -70,8 +70,7 @@ namespace com.weltalio.art.ibeacon
         {
             try
             {
-                List<cust_beacons> lst = new List<cust_beacons>();
-                lst = GetAllBeacon().Where(p => p.Major == major && p.Minor == minor).ToList<cust_beacons>();
+                List<cust_beacons> lst = GetAllBeacon().Where(p => p.Major == major && p.Minor == minor).ToList();
                 if (lst.Count() > 0) return lst.First().Distance;
                 else return -1;
             }
