@@ -214,9 +214,9 @@ namespace UXDivers.Norvivo.Mirimex.Managers
 									//Check Codice multiplo has Audio, then this codice has Aduio
 									var ListAllFromCode = conn.Table<tbl_content_detail>().Where(p=> p.Codice == GetCont.Codice).ToList();
 									if (ListAllFromCode.Count()>1) {
-										foreach (var imtSub in ListAllFromCode) {
-											if (conn.Table<tbl_multimedia_content>().Where(p=> p.IdContent==imtSub.IdContent && p.TypeMulti==3).ToList().Count()>0 && ListOpere.Where (p => p == imtSub.Codice).Count()<=0){
-												ListOpere.Add (imtSub.Codice);
+										foreach (var itmSub in ListAllFromCode) {
+											if (conn.Table<tbl_multimedia_content>().Where(p=> p.IdContent==itmSub.IdContent && p.TypeMulti==3).ToList().Count()>0 && ListOpere.Where (p => p == itmSub.Codice).Count()<=0){
+												ListOpere.Add (itmSub.Codice);
 											}
 
 										}
