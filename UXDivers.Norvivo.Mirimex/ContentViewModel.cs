@@ -37,7 +37,6 @@ namespace UXDivers.Norvivo.Mirimex
 		public ContentViewModel(Content content,long idPercorso, string lang, ContentDetailPage contentView)
 		{
 			// Registers this instance as the app-wide current view model.
-			App.CurrentContentViewModel = null;
 			App.CurrentContentViewModel = this;
 			
 			_ContentDetailPage = contentView;			
