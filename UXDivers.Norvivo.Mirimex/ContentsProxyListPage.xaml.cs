@@ -183,9 +183,9 @@ namespace UXDivers.Norvivo.Mirimex {
 			if (((ListView)sender).SelectedItem != null) {
 				// The detail page is built before SelectedItem is cleared, since clearing it would
 				// lose the tapped content.
-				var ContDetailPage = new ContentDetailPage((Content)((ListView)sender).SelectedItem, _percorso.IdPercorso, _linguaPercorso.Codice, false);
+				var detailPage = new ContentDetailPage((Content)((ListView)sender).SelectedItem, _percorso.IdPercorso, _linguaPercorso.Codice, false);
 				((ListView)sender).SelectedItem = null;
-				await App.AppNavigationPage.Navigation.PushAsync(ContDetailPage);
+				await App.AppNavigationPage.Navigation.PushAsync(detailPage);
 			}
 
 		}
